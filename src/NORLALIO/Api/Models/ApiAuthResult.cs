@@ -1,0 +1,3 @@
+namespace NORLALIO.Api.Models;
+
+public record ApiAuthResult(bool Success, string Token, bool AppModule1, bool PostPhysInventoryAllowed);

@@ -1,0 +1,5 @@
+namespace NORLALIO.Api.Models;
+
+public record ApiReceipt(string Number, string Description) {
+    public override string ToString() => $"{Number} {Description}";
+}

@@ -1,0 +1,7 @@
+using NORLALIO.Api.Models;
+
+namespace NORLALIO.Core.Services;
+
+public static class AppLocationservice {
+    public static Task<List<ApiLocation>> Locations() => ApiClient.Send<List<ApiLocation>>("locations");
+}

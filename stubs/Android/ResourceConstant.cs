@@ -1,0 +1,5 @@
+// Stand-in for a class that an Android build generates.
+namespace _Microsoft.Android.Resource.Designer;
+
+public class ResourceConstant {
+}
