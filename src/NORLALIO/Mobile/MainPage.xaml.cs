@@ -15,7 +15,7 @@ public partial class MainPage : ContentPage {
             await Task.Delay(100);
             // If this returns null the picker stays empty, and pressing login shows the
             // select-location alert.
-            locations = await AppLocationservice.Locations();
+            locations = await AppLocationService.Locations();
             if (locations is not null) {
                 // The picker must be set on the UI thread, because this body runs inside Task.Run.
                 MainThread.BeginInvokeOnMainThread(() => {
