@@ -35,7 +35,7 @@ public partial class MainPage : ContentPage {
 
     private async void Button_Pressed(object sender, EventArgs e) {
         if (locationPicker.SelectedItem is null) {
-            await DisplayAlert("Login", $"Selecteer een locatie", "Oke");
+            await DisplayAlert("Login", "Selecteer een locatie", "Oke");
             return;
         }
         var authResult = await AppUserService.Authenticate(usernameTextbox.Text, passwordTextbox.Text);
